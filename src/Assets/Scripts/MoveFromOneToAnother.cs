@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class ColorField : MonoBehaviour
+{
+
+    public Piece[,] pieces = new Piece[7,7];
+    public GameObject red_boy;
+    public GameObject red_girl;
+
+    public GameObject blue_boy;
+    public GameObject blue_girl;
+
+    public Vector3 boardOffset = new Vector3(-4.0f, 0, -4.0f);
+
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        GenerateBoard();
+    }
+    void GenerateBoard()
+    {
+        GeneratePiece(1 ,1);
+    
+    }
+
+    void GeneratePiece(int x, int y)
+    {
+        GameObject go =  Instantiate(red_boy) as GameObject;
+        GameObject go1 =  Instantiate(red_girl) as GameObject;
+        GameObject go2 =  Instantiate(blue_boy) as GameObject;
+        go = Instantiate(blue_girl) as GameObject;
+
+        go.transform.SetParent(transform);
+        Piece p = go.GetComponent<Piece>();
+        pieces[x, y] = p;
+        MovePiece(p, 3, 3);
+    }
+    void MovePiece(Piece p,int x, int y)
+    {
+        p.transform.position = (Vector3.right * x) + (Vector3.forward * y) + boardOffset;
+    }
+
+}
