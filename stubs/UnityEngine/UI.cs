@@ -40,7 +40,8 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        public float value;
+        float current;
+        public float value { get { return current; } set { current = System.Math.Max(0, System.Math.Min(1, value)); } }
     }
 
     public class Dropdown : Behaviour
