@@ -50,7 +50,7 @@ using System.Linq;
 
 
         void Start  () {
-
+            showAndroidToast();
             
         }
   void Update(){
