@@ -42,6 +42,7 @@ public class Registration : MonoBehaviour
     {
         string date = yyyy.text + "-" + mm.text + "-" + dd.text;
         uname = createUsername(fname, lname, yyyy);
+        yield return StartCoroutine(Checkuname(uname));
         WWWForm form = new WWWForm();
 
         //individual info
@@ -108,6 +109,7 @@ public class Registration : MonoBehaviour
             }
 
         }
+        this.uname = uname;
     }
 
     public void VerifyInputs()
