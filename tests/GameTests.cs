@@ -141,6 +141,16 @@ public class GameTests
     }
 
     [Fact]
+    public void CorsiChosenBackwardInSettingsWantsTheSequenceReversed()
+    {
+        Play.Run("load Settings", "call selectGameType 1", "load GameSequence");
+        LoadCorsi();
+        Assert.Contains("Sequence Bakward", CorsiRound(true, true));
+        Assert.Equal(3, Play.Script<GameSequence>().sequences.Count);
+        Assert.Contains("ResultPanel\n", CorsiRound(true, false));
+    }
+
+    [Fact]
     public void RecordsConvertInOrder()
     {
         var when = new DateTime(2026, 1, 2, 3, 4, 5);

@@ -24,7 +24,7 @@ public class GameSequence : MonoBehaviour
     public bool correct = true;
     public int inSeqCount = 0;
     private bool clickable;
-    private static int gameType;
+    private static int gameType { get { return Settings.gameType; } }
     private int S = 2;
     public Text FB;
     public Text score;
