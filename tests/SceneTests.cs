@@ -54,4 +54,14 @@ public class SceneTests
         Assert.Same(board.transform, board.pieces[1, 1].transform.parent);
         Assert.Equal("(-1, 0, -1)", board.pieces[1, 1].transform.position.ToString());
     }
+
+    [Fact]
+    public void MemoMovesAndFacesTheWayThePhoneTilts()
+    {
+        var output = Play.Run("load memoScript", "add memoScript Rigidbody2D", "tilt 0", "wait 0.5", "show", "tilt 0.5", "wait 1", "show");
+        Assert.Contains("memoScript\n", output);
+        Assert.Contains("memoScript at (2.5, 0, 0)\n", output);
+        Assert.Contains("memoScript at (1.5, 0, 0) scale (-1, 1, 1)", Play.Run("tilt -0.5", "wait 0.4", "show"));
+        Input.acceleration = new Vector3();
+    }
 }

@@ -20,6 +20,7 @@ public class memoScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        dirX = Input.acceleration.x;
     }
      void FixedUpdate()
     {
