@@ -16,6 +16,15 @@ public class GameTests
         return Play.Run(numbers.Select(n => "click " + prefix + n).ToArray());
     }
 
+    // the game's one record, and its back key
+    static void AssertRecordAndBackKey(string game, int score)
+    {
+        var record = GameSceneData.GetInstance().Single();
+        Assert.Equal(game, record.gameName);
+        Assert.Equal(score, record.totalScore);
+        Assert.Contains("scene NextCorsi", Play.Run("key Escape", "wait 0.1"));
+    }
+
     [Fact]
     public void NumberMemoryGrowsOnRightDigitsAndEndsOnWrongOnes()
     {
@@ -39,13 +48,9 @@ public class GameTests
         output = Play.Run("type inNumber 99", "click SubmitBtn", "show");
         Assert.Contains("resulttext text \"Game Over!!\"", output);
         Assert.Contains("NextBtn inactive", output);
-        var record = GameSceneData.GetInstance().Single();
-        Assert.Equal("Number Memory", record.gameName);
-        Assert.Equal(1, record.totalScore);
-
         Play.Run("click TryAgain");
         Assert.Single(game.sequenceNum);
-        Assert.Contains("scene NextCorsi", Play.Run("key Escape", "wait 0.1"));
+        AssertRecordAndBackKey("Number Memory", 1);
     }
 
     [Fact]
@@ -63,10 +68,7 @@ public class GameTests
         Assert.Contains("resultScreen\n", output);
         Assert.Contains("finalScore text \"2\"", output);
         Assert.Contains("lifeValue text \"0\"", output);
-        var record = GameSceneData.GetInstance().Single();
-        Assert.Equal("Verbal memory", record.gameName);
-        Assert.Equal(2, record.totalScore);
-        Assert.Contains("scene NextCorsi", Play.Run("key Escape", "wait 0.1"));
+        AssertRecordAndBackKey("Verbal memory", 2);
     }
 
     [Fact]
@@ -90,7 +92,7 @@ public class GameTests
         Assert.Equal(16, GameObject.FindGameObjectsWithTag("PuzzleButton").Length);
         Assert.Equal(4, GameObject.Find("puzzelfied").GetComponent<UnityEngine.UI.GridLayoutGroup>().constraintCount);
 
-        for (var life = 2; life >= 0; life--)
+        for (var lives = 3; lives > 0; lives--)
         {
             Play.Run("wait 5.6");
             output = Clicks("", Enumerable.Range(0, 16).Where(n => !game.generateNumberList.Contains(n)).Take(3));
@@ -100,10 +102,7 @@ public class GameTests
         Assert.Contains("FinalLevelText text \"2\"", output);
         Assert.Matches("FinalTotalTime text \"\\d+s\"", output);
         Assert.Contains("GamePanel inactive", output);
-        var record = GameSceneData.GetInstance().Single();
-        Assert.Equal("Visual Memory", record.gameName);
-        Assert.Equal(2, record.totalScore);
-        Assert.Contains("scene NextCorsi", Play.Run("key Escape", "wait 0.1"));
+        AssertRecordAndBackKey("Visual Memory", 2);
     }
 
     static string CorsiRound(bool backward, bool right)

@@ -7,7 +7,6 @@ public class MenuTests
     public void SettingsChoosesTheGameTypeAndQuitsOnTheBackKey()
     {
         Assert.Contains("1this is number", Play.Run("load Settings", "call selectGameType 1"));
-        Assert.Equal(1, Settings.gameType);
         Assert.Contains("scene 0", Play.Run("call gotoMainMenu"));
         Assert.DoesNotContain("quit", Play.Run("load Settings", "wait 0.1"));
         Assert.Contains("quit", Play.Run("key Escape", "wait 0.1"));

@@ -77,7 +77,7 @@ namespace UnityEngine.UI
 
     public class RectOffset
     {
-        public int left, right, top, bottom;
+        public int top, bottom;
     }
 
     public class GridLayoutGroup : Behaviour

@@ -107,13 +107,12 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Rect rect = new Rect(-50, -50, 100, 100);
+        public Rect rect = new Rect { width = 100, height = 100 };
     }
 
     public struct Rect
     {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        public float width, height;
     }
 
     public struct Vector2
