@@ -174,7 +174,7 @@ public class NumberMemory : MonoBehaviour
             finalInput.text = finalInput.text + " " + c.ToString();
         }
 
-        timerTime = stopTime + (Time.time - startTime);
+        timerTime = stopTime - startTime;
         secondInt = (int)timerTime;
         resulttext.text = result;
         finalLevel.text = l.ToString();
@@ -244,8 +244,8 @@ public class NumberMemory : MonoBehaviour
 
         enableDisplay();
         inNumber.text = "";
-        beginGame();
         isRunning = false;
+        beginGame();
 
 
         l = 0;
