@@ -40,7 +40,7 @@ public class GameTests
         Assert.Contains("displayscreen inactive", output);
         Assert.Contains("resulttext text \"Correct!!\"", output);
         Assert.Contains("finalLevel text \"1\"", output);
-        Assert.Matches("time text \"\\d+ s\"", output);
+        Assert.Contains("time text \"5 s\"", output);
         Assert.Contains("Back inactive", output);
 
         Play.Run("click NextBtn", "wait 5.1");
@@ -50,6 +50,8 @@ public class GameTests
         Assert.Contains("NextBtn inactive", output);
         Play.Run("click TryAgain");
         Assert.Single(game.sequenceNum);
+        output = Play.Run("wait 5.1", "type inNumber " + string.Concat(game.sequenceNum), "click SubmitBtn", "show");
+        Assert.Contains("time text \"5 s\"", output);
         AssertRecordAndBackKey("Number Memory", 1);
     }
 
@@ -127,14 +129,17 @@ public class GameTests
         Play.Run("load GameSequence");
         LoadCorsi();
         var game = Play.Script<GameSequence>();
-        Assert.Contains("Block" + game.sequences[0] + " selected", Play.Run("wait 2.02", "show"));
-        Assert.Contains("Block" + game.sequences[1] + " selected", Play.Run("wait 1.5", "show"));
+        System.Threading.Thread.Sleep(1100);
+        Assert.Contains("Block" + game.sequences[0] + " disabled selected", Play.Run("wait 2.02", "show"));
+        Assert.Contains("Block" + game.sequences[1] + " disabled selected", Play.Run("wait 1.5", "show"));
 
         Assert.Contains("score text \"2\"", CorsiRound(false, true));
         Assert.Equal(3, game.sequences.Count);
+        Assert.Contains("is disabled", Play.Run("click Block" + game.sequences[0]));
         var output = CorsiRound(false, false);
         Assert.Contains("BlockPanel inactive", output);
-        Assert.Matches("totalTime text \"\\d\\d:\\d\\d\"", output);
+        Assert.Contains("totalScore text \"2\"", output);
+        Assert.Contains("totalTime text \"00:01\"", output);
         Assert.Equal("Corsi", GameSceneData.GetInstance().Single().gameName);
         Assert.Contains("scene 1", Play.Run("call stopGame"));
     }

@@ -114,7 +114,7 @@ public class GameSequence : MonoBehaviour
     {
         List < GameSceneData > records = GameSceneData.GetInstance();
         timer.Stop();
-            int fS = S == 2 ? 0 : S;
+            int fS = S == 2 ? 0 : S - 1;
             BlockPanel.SetActive(false);
             ResultPanel.SetActive(true);
 
@@ -184,14 +184,13 @@ public class GameSequence : MonoBehaviour
     public void beginGame()
     {
         aTimer = new System.Timers.Timer();
-        timer = new Stopwatch ();
+        if (timer == null) timer = new Stopwatch ();
         timer.Start();
         sequences = new List<int>();
        
         disableButton(false);
         sequences = GenerateNumber(S);
         StartCoroutine(highlightButton(sequences));
-        disableButton(true);
     }
 
     public void disableButton(bool enable)
@@ -215,8 +214,9 @@ public class GameSequence : MonoBehaviour
                     EventSystem.current.SetSelectedGameObject(bt.gameObject);
                     yield return new WaitForSeconds(1.5f);
                     EventSystem.current.GetComponent<EventSystem>().SetSelectedGameObject(null);
-            clickable = true;
         }
+        clickable = true;
+        disableButton(true);
     }
 
     List<int> GenerateNumber(int i)
