@@ -80,10 +80,10 @@ public class NumberMemory : MonoBehaviour
     public void assignNumber()
     {
         inputNumber = new List<int>();
-        var NubmerText = inNumber.text;
-        for (var i = 0; i < NubmerText.Length; i++)
+        var numberText = inNumber.text;
+        for (var i = 0; i < numberText.Length; i++)
         {
-            var c = NubmerText[i];
+            var c = numberText[i];
             inputNumber.Add(int.Parse(c.ToString()));
         }
     }
@@ -167,10 +167,10 @@ public class NumberMemory : MonoBehaviour
         inputscreen.SetActive(false);
         Resultscreen.SetActive(true);
 
-        var NubmerText = inNumber.text;
-        for (var i = 0; i < NubmerText.Length; i++)
+        var numberText = inNumber.text;
+        for (var i = 0; i < numberText.Length; i++)
         {
-            var c = NubmerText[i];
+            var c = numberText[i];
             finalInput.text = finalInput.text + " " + c.ToString();
         }
 

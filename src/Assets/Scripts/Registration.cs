@@ -74,26 +74,26 @@ public class Registration : MonoBehaviour
     //user name creation
     private string createUsername(InputField fname, InputField lname, InputField yyyy)
     {
-        string fna = fname.text;
-        string lna = lname.text;
-        string yea = yyyy.text;
+        string firstName = fname.text;
+        string lastName = lname.text;
+        string year = yyyy.text;
 
-        string user0 = fna.Substring(fna.Length - 3);
-        string user1 = lna.Substring(lna.Length - 3);
+        string firstPart = firstName.Substring(firstName.Length - 3);
+        string lastPart = lastName.Substring(lastName.Length - 3);
 
-        string ans = user0 + user1 + yea;
-        return ans;
+        string username = firstPart + lastPart + year;
+        return username;
     }
 
     private IEnumerator Checkuname(string uname){
 
         int i = 1;
-        string pu = "";
-        string ru = uname;
+        string checkedName = "";
+        string baseName = uname;
 
-        while (pu != uname)
+        while (checkedName != uname)
         {
-            pu = uname;
+            checkedName = uname;
             WWWForm form = new WWWForm();
             form.AddField("uname", uname);
             WWW www = new WWW("http://localhost/sqlconnect/checkuname.php", form);
@@ -104,7 +104,7 @@ public class Registration : MonoBehaviour
             }
             else
             {
-                uname = ru + i.ToString();
+                uname = baseName + i.ToString();
                 i = i + 1;
             }
 

@@ -25,7 +25,7 @@ public class GameSequence : MonoBehaviour
     public int inSeqCount = 0;
     private bool clickable;
     private static int gameType { get { return Settings.gameType; } }
-    private int S = 2;
+    private int span = 2;
     public Text FB;
     public Text score;
     public Text totalScore;
@@ -60,7 +60,7 @@ public class GameSequence : MonoBehaviour
         }
     }
 
-    void AddAListeners()
+    void AddListeners()
     {
         foreach (Button block in blocks)
         {
@@ -91,9 +91,9 @@ public class GameSequence : MonoBehaviour
                     inSeqCount = 0;
                     StartCoroutine (Pause ());
                     inputSequences = new List<int>();
-                    score.text = S.ToString();
-                    S++;
-                    if (S > 9)
+                    score.text = span.ToString();
+                    span++;
+                    if (span > 9)
                     {
                         saveGame();
                     }
@@ -114,20 +114,20 @@ public class GameSequence : MonoBehaviour
     {
         List < GameSceneData > records = GameSceneData.GetInstance();
         timer.Stop();
-            int fS = S == 2 ? 0 : S - 1;
+            int finalScore = span == 2 ? 0 : span - 1;
             BlockPanel.SetActive(false);
             ResultPanel.SetActive(true);
 
              TimeSpan ts = timer.Elapsed;
             string convertedTime = String.Format("{0:00}:{1:00}", ts.Minutes, ts.Seconds);
 
-            totalScore.text = fS.ToString();
+            totalScore.text = finalScore.ToString();
             totalTime.text = convertedTime;
             records.Add(new GameSceneData
         {
             gameName = "Corsi",
             totalTime = convertedTime,
-            totalScore = fS,
+            totalScore = finalScore,
             totalError = 0,
             playedTime = DateTime.Now
         });
@@ -178,7 +178,7 @@ public class GameSequence : MonoBehaviour
         GetBlocks();
 
         beginGame();
-        AddAListeners();
+        AddListeners();
     }
 
     public void beginGame()
@@ -189,7 +189,7 @@ public class GameSequence : MonoBehaviour
         sequences = new List<int>();
        
         disableButton(false);
-        sequences = GenerateNumber(S);
+        sequences = GenerateNumber(span);
         StartCoroutine(highlightButton(sequences));
     }
 

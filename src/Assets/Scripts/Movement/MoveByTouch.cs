@@ -19,16 +19,16 @@ public GameObject player;
                 if (hit.collider != null)
                 {
                     player = hit.transform.gameObject;
-                    changePostion(player);
+                    changePosition(player);
                 }
             }
             else{
-                    changePostion(player);
+                    changePosition(player);
             }
         }
     }
 
-    void changePostion(GameObject player)
+    void changePosition(GameObject player)
     {
         var touch = Input.GetTouch(0);
         var pos = Camera.main.ScreenToWorldPoint(touch.position);

@@ -128,7 +128,7 @@ using Random = UnityEngine.Random;
                 timer.Stop();
 
                 TimeSpan t = timer.Elapsed;
-                string answer = string.Format("{0:00}:{1:00}",t.Minutes,t.Seconds);
+                string convertedTime = string.Format("{0:00}:{1:00}",t.Minutes,t.Seconds);
 
 
  
@@ -142,7 +142,7 @@ using Random = UnityEngine.Random;
                 GameSceneData.GetInstance().Add(new GameSceneData
                 {
                      gameName ="Verbal memory",
-                     totalTime = answer,
+                     totalTime = convertedTime,
                      totalScore = score,
                      totalError = 3,
                      playedTime = System.DateTime.Now
@@ -174,7 +174,7 @@ using Random = UnityEngine.Random;
             }
           
 
-              if (  generatedWord.FirstOrDefault(words => words == newWord) != null)
+              if (  generatedWord.FirstOrDefault(word => word == newWord) != null)
                 {
                     return false;
                 }

@@ -25,7 +25,7 @@ using UnityEngine.SceneManagement;
         private int errorCounter;
         int gameLevel;
         int blockCounter;
-        int turnedB,turnedBlack;
+        int turnedGreen,turnedBlack;
   private GridLayoutGroup glg;
         public GameObject Memorize;
   
@@ -63,7 +63,7 @@ using UnityEngine.SceneManagement;
             GamePanel.SetActive(true);
             LevelText.text = (gameLevel + 1).ToString();
             LifeText.text = life.ToString();
-            turnedB = 0;
+            turnedGreen = 0;
             turnedBlack = 0;
 
 
@@ -101,7 +101,7 @@ using UnityEngine.SceneManagement;
                 else 
                
                   {
-                    RemoveListner();
+                    RemoveListeners();
                     turnAllGrey();
                     beginGame();
                   }
@@ -114,7 +114,7 @@ using UnityEngine.SceneManagement;
                 
 
                 yield return new WaitForSeconds(0.2f);
-                RemoveListner();
+                RemoveListeners();
                 turnAllGrey();
                 gameLevel += 1;
                 blockCounter += 1;
@@ -155,7 +155,7 @@ using UnityEngine.SceneManagement;
    }
 
         //remove listeners after every level
-        void RemoveListner()
+        void RemoveListeners()
         {
             foreach (Button btn in btns)
             {
@@ -185,9 +185,9 @@ using UnityEngine.SceneManagement;
             {
                 var color = new Color(255, 255, 255, 255);
                 var name = num.ToString();
-                var btn_name = btns.Find((btn) => btn.name == name);
-                turnedList.Add(btn_name);
-                btn_name.GetComponent<Image>().color = Color.green;
+                var turnedButton = btns.Find((btn) => btn.name == name);
+                turnedList.Add(turnedButton);
+                turnedButton.GetComponent<Image>().color = Color.green;
 
 
             }
@@ -215,7 +215,7 @@ using UnityEngine.SceneManagement;
         {
             foreach (Button btn in btns)
             {
-                btn.onClick.AddListener(() => { turnBlackOrWhite(); });
+                btn.onClick.AddListener(() => { turnGreenOrBlack(); });
             }
 
             
@@ -223,23 +223,23 @@ using UnityEngine.SceneManagement;
        
 
         //turn clicked block green or black
-        void turnBlackOrWhite()
+        void turnGreenOrBlack()
         {
-            var blockName = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
-            var selectedButton = turnedList.Find(btn => btn.name == blockName.name);
+            var clickedBlock = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject;
+            var selectedButton = turnedList.Find(btn => btn.name == clickedBlock.name);
             if (selectedButton != null)
             {
                 if (!selectedList.Contains(selectedButton))
                 {
                     selectedButton.GetComponent<Image>().color = Color.green;
                     selectedList.Add(selectedButton);
-                    turnedB += 1;
+                    turnedGreen += 1;
                 }
             }
             else
             {
                 
-                blockName.GetComponent<Image>().color = Color.black;
+                clickedBlock.GetComponent<Image>().color = Color.black;
                  turnedBlack  +=1;
             }
 
