@@ -26,10 +26,10 @@ public class ColorField : MonoBehaviour
 
     void GeneratePiece(int x, int y)
     {
-        GameObject go =  Instantiate(red_boy) as GameObject;
-        GameObject go1 =  Instantiate(red_girl) as GameObject;
-        GameObject go2 =  Instantiate(blue_boy) as GameObject;
-        go = Instantiate(blue_girl) as GameObject;
+        Instantiate(red_boy);
+        Instantiate(red_girl);
+        Instantiate(blue_boy);
+        GameObject go = Instantiate(blue_girl);
 
         go.transform.SetParent(transform);
         Piece p = go.GetComponent<Piece>();

@@ -66,7 +66,7 @@ public class NumberMemory : MonoBehaviour
         if (timeleft > 0)
         {
             timeleft -= Time.deltaTime;
-            sd.GetComponent<Slider>().value = timeleft / 5;
+            sd.value = timeleft / 5;
             
         }
         timerTime = stopTime + (Time.time - startTime);
@@ -117,7 +117,7 @@ public class NumberMemory : MonoBehaviour
             sequenceString = sequenceString + j.ToString() + " ";
         }
         seqGen.text = sequenceString;
-        sd.GetComponent<Slider>().value = 1;
+        sd.value = 1;
         timeleft = 5;
         yield return new WaitForSeconds(5f);
         displayscreen.SetActive(false);
@@ -223,9 +223,8 @@ public class NumberMemory : MonoBehaviour
     private List<int> GenerateNewSequence(int count)
     {
 
-        var size = count;
-        List<int> sequences = new List<int>(new int[size]);
-        for (var i = 0; i < size; i++)
+        List<int> sequences = new List<int>(new int[count]);
+        for (var i = 0; i < count; i++)
         {
 
             var n = UnityEngine.Random.Range(1, 9);

@@ -33,7 +33,7 @@ public class GameSceneData
                 stb.Append(",'totalTime' : '").Append(gameData.totalTime).Append("'");
                 stb.Append(",'totalScore' : ").Append(gameData.totalScore);
                 stb.Append(",'totalError' : ").Append(gameData.totalError);
-                stb.Append(",'playedTime' : '").Append((DateTime)gameData.playedTime).Append("'}");
+                stb.Append(",'playedTime' : '").Append(gameData.playedTime).Append("'}");
                 if (count < _singletonDataList.Count())
                 {
                 stb.Append(",");

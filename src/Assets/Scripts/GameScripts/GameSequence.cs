@@ -166,8 +166,7 @@ public class GameSequence : MonoBehaviour
 
     void sequenceInput()
     {
-        string name = "";
-        name = EventSystem.current.currentSelectedGameObject.name;
+        string name = EventSystem.current.currentSelectedGameObject.name;
         name = name.Remove(0, 5);
         inputSequences.Add(int.Parse(name));
     }
@@ -213,7 +212,7 @@ public class GameSequence : MonoBehaviour
             Button bt = GameObject.Find("Block" + sequences[i]).GetComponent<Button>();
                     EventSystem.current.SetSelectedGameObject(bt.gameObject);
                     yield return new WaitForSeconds(1.5f);
-                    EventSystem.current.GetComponent<EventSystem>().SetSelectedGameObject(null);
+                    EventSystem.current.SetSelectedGameObject(null);
         }
         clickable = true;
         disableButton(true);

@@ -183,7 +183,6 @@ using UnityEngine.SceneManagement;
             turnedList = new List<Button>();
             foreach (var num in generateNumberList)
             {
-                var color = new Color(255, 255, 255, 255);
                 var name = num.ToString();
                 var turnedButton = btns.Find((btn) => btn.name == name);
                 turnedList.Add(turnedButton);
@@ -197,7 +196,6 @@ using UnityEngine.SceneManagement;
             foreach (Button btn in turnedList)
             {
 
-                var f = btn.GetComponent<Button>().colors;
                 btn.GetComponent<Image>().color = new Color32(97, 97, 97, 255);
 
             }
@@ -293,7 +291,6 @@ using UnityEngine.SceneManagement;
 
 
 
-            var findLast = btns.FindLast(btn => btn.name != null);
             for (var i = 0; i < NOB_square; i++)
             {
                 var go = Instantiate(btn);

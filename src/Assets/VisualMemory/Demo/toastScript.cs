@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using System.Linq;
 
     public class toastScript : MonoBehaviour {
     AndroidJavaObject communicationBridge;
@@ -79,13 +78,11 @@ using System.Linq;
   }
     void showAndroidToast()
     {
-        AndroidJavaClass toast = new AndroidJavaClass("android.widget.Toast");
-        object[] toastParams = new object[3];
         AndroidJavaObject currentActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaClass up = new AndroidJavaClass("android.widget.Toast");
+        AndroidJavaClass toast = new AndroidJavaClass("android.widget.Toast");
         AndroidJavaObject javaString = new AndroidJavaObject("java.lang.String", toastText);
         AndroidJavaObject context = currentActivity.Call<AndroidJavaObject>("getApplicationContext");
-        up.CallStatic<AndroidJavaObject>("makeText", context, javaString, up.GetStatic<int>("LENGTH_LONG")).Call("show");
+        toast.CallStatic<AndroidJavaObject>("makeText", context, javaString, toast.GetStatic<int>("LENGTH_LONG")).Call("show");
 
     }
 
@@ -110,8 +107,6 @@ using System.Linq;
 
      public void OnTextCLick(){
         Debug.Log("Lets get the list value of game" +GameSceneData.GetInstance());
-      var count = GameSceneData.GetInstance().Count();
-     var value =GameSceneData.ConvertToString();
             
     }
 
