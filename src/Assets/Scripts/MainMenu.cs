@@ -18,7 +18,7 @@ public class MainMenu : MonoBehaviour
     {
         bool isloggedin = DBManager.uname == null? false : true;
         SigninPanel.gameObject.SetActive(false);
-        disableButtons(isloggedin);
+        showMainMenu(isloggedin);
     }
 
     public void CallLogin()
@@ -60,7 +60,7 @@ public class MainMenu : MonoBehaviour
         }
     }
 
-    void disableButtons(bool enable){
+    void showMainMenu(bool enable){
         LoginPanel.gameObject.SetActive(!enable);
         MainMenuPanel.gameObject.SetActive(enable);
         userText.text = "Hello, "+ DBManager.uname;
